@@ -1,0 +1,19 @@
+  using UnityEngine;
+  
+  /// <summary>
+  /// Routes a click-up on this object to UIManager.BackToMainDo.
+  /// </summary>
+  public class BackTomainDo:MonoBehaviour
+  {
+      // Use this for initialization
+      void Start()
+      {
+          GameFrame.Extend.AddClickUp(gameObject,Ba);
+          
+      }
+  
+      void Ba(GameObject g)
+      {
+          GameFrame.UIManager.instance.BackToMainDo();
+      }
+  }
