@@ -1,4 +1,5 @@
 using UnityEngine;
+using GameFrame;
 
 public class ClickToMove : MonoBehaviour , IClickable
 {

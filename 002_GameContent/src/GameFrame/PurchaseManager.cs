@@ -49,6 +49,7 @@ namespace GameFrame
         public const string Golds2 = "kesulu_golds200";
         public const string Golds3 = "kesulu_golds203";
         public static string updata_apkURL = string.Empty;
+        public static string configHost = "203.0.113.10";
 
         private void Awake()
         {
@@ -93,7 +94,7 @@ namespace GameFrame
         {
             yield return new WaitForSeconds(1f);
             var random = DateTime.Now.ToString("yyyymmddhhmmss");
-            var www = new WWW(string.Format("http://203.0.113.10/android_updata/{1}.txt?v={0}", random, GameInformation.gameInformation.switchID));
+            var www = new WWW(string.Format("http://{2}/android_updata/{1}.txt?v={0}", random, GameInformation.gameInformation.switchID, configHost));
             yield return www;
             if (!string.IsNullOrEmpty(www.error))
             {

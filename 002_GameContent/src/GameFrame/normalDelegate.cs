@@ -1,0 +1,4 @@
+namespace GameFrame
+{
+    public delegate void normalDelegate();
+}
