@@ -72,7 +72,7 @@ namespace DG.Tweening
             foreach (Tween t in tweens.ToArray())
             {
                 if (!t.killed)
-                    t.Advance(dt);
+                    Scene.Call(() => t.Advance(dt));
             }
         }
 

@@ -35,13 +35,13 @@ namespace UnityEngine
             return m;
         }
 
-        internal static void Send(Component c, string name)
+        internal static object Send(Component c, string name)
         {
-            if (!(c is MonoBehaviour))
-                return;
-            MethodInfo m = FindMessage(c.GetType(), name);
+            object result = null;
+            MethodInfo m = c is MonoBehaviour ? FindMessage(c.GetType(), name) : null;
             if (m != null)
-                Call(() => m.Invoke(m.IsStatic ? null : c, null));
+                Call(() => result = m.Invoke(m.IsStatic ? null : c, null));
+            return result;
         }
 
         // Like Unity, an exception in the game's code is logged and the frame goes on.
@@ -73,7 +73,7 @@ namespace UnityEngine
         {
             c.awoken = true;
             Send(c, "Awake");
-            if (!c.destroyed && c is Behaviour b && b.enabled)
+            if (!c.destroyed && c is Behaviour b && b.enabled && c.gameObject.activeInHierarchy)
                 Send(c, "OnEnable");
         }
 
@@ -365,7 +365,9 @@ namespace UnityEngine
                 if (!b.started && Live(b))
                 {
                     b.started = true;
-                    Send(b, "Start");
+                    // Start may be a coroutine.
+                    if (Send(b, "Start") is IEnumerator routine)
+                        StartCoroutine(b, routine);
                 }
             }
             foreach (var b in behaviours)

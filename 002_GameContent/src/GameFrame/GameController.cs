@@ -67,27 +67,9 @@ namespace GameFrame
             return tr.gameObject.GetComponents<IClickable>();
         }
 
-        static Camera GetCamera()
-        {
-            if (gameController == null)
-            {
-                return Camera.main;
-            }
-            if (gameController.cam == null)
-            {
-                gameController.cam = Camera.main;
-            }
-            return gameController.cam;
-        }
-
         static Vector3 InputPosition()
         {
-            Camera c = GetCamera();
-            if (c == null)
-            {
-                return Input.mousePosition;
-            }
-            return c.ScreenToWorldPoint(Input.mousePosition);
+            return gameController.cam.ScreenToWorldPoint(Input.mousePosition);
         }
 
         // The Clickable object under the pointer, or null.

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -14,13 +15,14 @@ namespace GameFrame
             instance = this;
         }
 
-        // Use this for initialization
-        void Start()
+        // A frame after the canvas starts, so that its tool row has its layout.
+        IEnumerator Start()
         {
+            yield return null;
             string saved = PlayerPrefs.GetString(ToolsKey);
             if (string.IsNullOrEmpty(saved) || UIManager.instance == null)
             {
-                return;
+                yield break;
             }
             // One tool a line: name, useTimes, readName.
             foreach (var line in saved.Split('\n'))

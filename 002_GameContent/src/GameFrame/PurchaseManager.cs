@@ -191,10 +191,10 @@ namespace GameFrame
                     PurchaseGold();
                     break;
                 case Golds2:
-                    PurchaseGold();
+                    PurchaseGold2();
                     break;
                 case Golds3:
-                    PurchaseGold();
+                    PurchaseGold3();
                     break;
                 case OtherTips:
                     GetOtherTips();
@@ -216,6 +216,8 @@ namespace GameFrame
                 DoRotate.HideRotate();
                 return;
             }
+            // Purchases come back through ProcessPurchase at initialisation: nothing is left to wait for.
+            DoRotate.HideRotate();
         }
 
         /* ShopPanel作为工具类隔离 */
