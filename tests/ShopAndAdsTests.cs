@@ -111,9 +111,11 @@ namespace Tests
             Assert.Equal(1, PlayerPrefs.GetInt("SkipPuzzleKey"));
             Assert.Null(PurchaseManager.skipDelegate);
             Pay(PurchaseManager.BuyGolds);
+            Pay(PurchaseManager.BuyGolds2);
+            Pay(PurchaseManager.BuyGolds3);
             Pay(() => PurchaseManager.BuyLevelTips(3));
-            Assert.Equal(95, Coins);
-            Assert.Equal("X95", Gold);
+            Assert.Equal(165, Coins);
+            Assert.Equal("X165", Gold);
             Pay(PurchaseManager.BuyOtherTips);
             Assert.Equal(6, PlayerPrefs.GetInt("OtherTips"));
             Pay(PurchaseManager.BuyAllTips);
@@ -125,6 +127,7 @@ namespace Tests
             // Level ids are handled but not in the store: the grant itself.
             PurchaseManager.instance.ProcessPurchase(new PurchaseEventArgs(new Product(PurchaseManager.Level3ID, ProductType.NonConsumable)));
             Assert.Equal(6, PlayerPrefs.GetInt("LevelOpen3"));
+            PurchaseManager.RestoreProducts();
             Assert.False(Spinning);
             Assert.Empty(Host.errors);
         }

@@ -127,23 +127,23 @@ namespace DG.Tweening
         /// <summary>Changes only the alpha.</summary>
         public static Tweener DOFade(this SpriteRenderer target, float endValue, float duration)
         {
-            return Make(target, duration, () => target.color.a, v =>
-            {
-                Color c = target.color;
-                c.a = v;
-                target.color = c;
-            }, endValue);
+            return Fade(target, duration, () => target.color, c => target.color = c, endValue);
         }
 
         /// <summary>Changes only the alpha.</summary>
         public static Tweener DOFade(this Graphic target, float endValue, float duration)
         {
-            return Make(target, duration, () => target.color.a, v =>
+            return Fade(target, duration, () => target.color, c => target.color = c, endValue);
+        }
+
+        static Tweener Fade(Component target, float duration, System.Func<Color> get, System.Action<Color> set, float end)
+        {
+            return Make(target, duration, () => get().a, v =>
             {
-                Color c = target.color;
+                Color c = get();
                 c.a = v;
-                target.color = c;
-            }, endValue);
+                set(c);
+            }, end);
         }
 
         /// <summary>Types endValue in letter by letter; ends with the whole string.</summary>
