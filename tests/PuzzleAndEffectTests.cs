@@ -397,6 +397,8 @@ namespace Tests
             close.SetActive(true); Host.Step(2);
             Assert.Equal(0, gc.secondaryRoot.childCount);
             Assert.Equal("Z3HallRight(Clone)", gc.mainRoot.GetChild(0).name);
+            Host.Wait(2.1f);
+            Assert.Null(Find("TimeChange(Clone)"));
             Assert.Empty(Host.errors);
         }
 

@@ -450,7 +450,6 @@ namespace Tests
             UIManager.InitTool("Paper", 1);
             UIManager.InitTool("Z1_TheKey1", 1);
             Host.Step(2);
-            ReadXml.tipsAll["1Z1_TheKey1美国"] = "Key 1";
             Click("Z1_TheKey1");
             Tap(scale);
             Tap(glass);

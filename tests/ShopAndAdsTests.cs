@@ -53,6 +53,38 @@ namespace Tests
             Assert.Equal("X0", Gold);
             Assert.Equal(6, PlayerPrefs.GetInt("TipsG1T0"));
             Assert.Equal(new[] { "TipsG1T0" }, SaveBuy.instance.GetBuys());
+            Assert.Equal("Look at the note on the table.", TextOf("Content"));
+            PlayerPrefs.SetInt("Counts", 5);
+            Click("Next");
+            Assert.Equal("Open the door with the key.", TextOf("Content"));
+            Assert.Equal(0, Coins);
+            Click("Previous");
+            Click("Next");
+            Assert.Equal(1, Tips.activeTipsID);
+            Assert.Empty(Host.errors);
+        }
+
+        [Fact]
+        public void Hints_NextPastLastChargesNothing_RefusedOpensShop()
+        {
+            PlayerPrefs.SetInt("Counts", 10);
+            Tips.activeTipsID = 1;
+            UIManager.ShowTipsPanel();
+            Host.Wait(0.5f);
+            Click("Next");
+            Assert.Equal(1, Tips.activeTipsID);
+            Assert.Equal(10, Coins);
+            Tips.level = 4;
+            Tips.activeTipsID = 0;
+            PlayerPrefs.SetInt("Counts", 4);
+            UIManager.ShowTipsPanel();
+            Host.Wait(0.5f);
+            Assert.Equal("First find all three keys.", TextOf("Content"));
+            Click("Next");
+            Host.Wait(0.5f);
+            Assert.Equal(0, Tips.activeTipsID);
+            Assert.Equal(4, Coins);
+            Assert.NotNull(Find("ShopPanel(Clone)"));
             Assert.Empty(Host.errors);
         }
 
@@ -232,7 +264,7 @@ namespace Tests
         public void Job14_Texts_ReadXmlLoadsTipsByLevelKeyLanguage()
         {
             Host.Step(2);
-            Assert.Equal(12, ReadXml.tipsAll.Count);
+            Assert.Equal(33, ReadXml.tipsAll.Count);
             Assert.Equal("Paper note", ReadXml.tipsAll["1Paper美国"]);
             Assert.Equal("得想办法出去。", ReadXml.tipsAll[new TipsInfo(1, 2, SystemLanguage.ChineseTraditional).total]);
             Assert.Equal("Where am I? The door is locked.", ReadXml.tipsAll[new TipsInfo(1, 1, SystemLanguage.English).total]);

@@ -300,21 +300,7 @@
           //新添加的显示工具名称，（打开工具面板时显示工具名称
           public void ShowToolName(string toolName)
           {
-              string Area = string.Empty;
-              // Area is joined to the lookup key, so tipsAll needs one entry per level, tool and
-              // each of the three region strings; any other system language falls to the last one.
-              if(Application.systemLanguage ==SystemLanguage.Chinese || Application.systemLanguage ==  SystemLanguage.ChineseSimplified|| Application.systemLanguage ==  SystemLanguage.ChineseTraditional)
-              {
-                  Area = "中国";
-              }
-              else if(Application.systemLanguage ==  SystemLanguage.Japanese)
-              {
-                  Area = "日本";
-              }
-              else
-              {
-                  Area = "美国";
-              }
+              string Area = GetArea();
   
               toolNameShowText.DOKill();
               toolNameShowText.gameObject.SetActive(true);
@@ -331,6 +317,26 @@
               toolNameShowText.DOColor(Color.white,0.6f).OnKill(delegate {
                   toolNameShowText.DOFade(0.8f,2f).OnKill(delegate { toolNameShowText.gameObject.SetActive(false); });
               });
+          }
+          //系统语言对应的地区
+          public static string GetArea()
+          {
+              string Area = string.Empty;
+              // Area is joined to the lookup key, so tipsAll needs one entry per level, tool and
+              // each of the three region strings; any other system language falls to the last one.
+              if(Application.systemLanguage ==SystemLanguage.Chinese || Application.systemLanguage ==  SystemLanguage.ChineseSimplified|| Application.systemLanguage ==  SystemLanguage.ChineseTraditional)
+              {
+                  Area = "中国";
+              }
+              else if(Application.systemLanguage ==  SystemLanguage.Japanese)
+              {
+                  Area = "日本";
+              }
+              else
+              {
+                  Area = "美国";
+              }
+              return Area;
           }
           //显示unityAD界面
           public static void ShowUnityADPanel()
