@@ -64,29 +64,35 @@ namespace Example
             go.SetActive(true);
         }
 
-        // The active object of that name, the last made first.
-        public static GameObject Find(string name)
+        // The active object of that name or path (Parent/Child, matched from the end), the last made
+        // first; a UI element whose Graphic has raycastTarget off is skipped when clickable is asked.
+        public static GameObject Find(string name, bool clickable = false)
         {
             GameObject found = null;
             foreach (var root in Host.roots)
-                found = Find(root.transform, name) ?? found;
+                found = Find(root.transform, name.Split('/'), clickable) ?? found;
             return found;
         }
 
-        static GameObject Find(Transform t, string name)
+        static GameObject Find(Transform t, string[] path, bool clickable)
         {
             if (!t.gameObject.activeInHierarchy)
                 return null;
-            GameObject found = t.name == name ? t.gameObject : null;
+            var graphic = t.GetComponent<Graphic>();
+            bool match = !(clickable && graphic != null && !graphic.raycastTarget);
+            Transform p = t;
+            for (int i = path.Length - 1; i >= 0 && match; i--, p = p.parent)
+                match = p != null && p.name == path[i];
+            GameObject found = match ? t.gameObject : null;
             foreach (Transform child in t)
-                found = Find(child, name) ?? found;
+                found = Find(child, path, clickable) ?? found;
             return found;
         }
 
         // A Button is pressed, an IPointerClickHandler clicked, anything else tapped where it is.
         public static bool Click(string name)
         {
-            GameObject go = Find(name);
+            GameObject go = Find(name, true);
             if (go == null)
                 return false;
             var button = go.GetComponent<Button>();
@@ -94,12 +100,12 @@ namespace Example
             if (button != null)
             {
                 if (button.enabled && button.interactable)
-                    button.onClick.Invoke();
+                    Host.Run(button.onClick.Invoke);
             }
             else if (handlers.Length > 0)
             {
                 foreach (var h in handlers)
-                    h.OnPointerClick(new PointerEventData());
+                    Host.Run(() => h.OnPointerClick(new PointerEventData()));
             }
             else
             {
@@ -137,7 +143,7 @@ namespace Example
                 switch (a[0])
                 {
                     case "load":
-                        ClickToLoadScene.LoadMain(a[1], a[2]);
+                        Host.Run(() => ClickToLoadScene.LoadMain(a[1], a[2]));
                         Host.Step();
                         break;
                     case "click":
@@ -154,7 +160,7 @@ namespace Example
                         Host.Release();
                         break;
                     case "wait":
-                        Host.Wait(float.Parse(a[1], CultureInfo.InvariantCulture));
+                        Host.Wait(float.Parse(a[1], CultureInfo.InvariantCulture), true);
                         break;
                     case "show":
                         foreach (var root in Host.roots)

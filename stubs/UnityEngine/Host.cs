@@ -2,6 +2,7 @@
 // test drives. It steps frames, resets the world and moves the pointer.
 using System;
 using System.Collections.Generic;
+using System.Threading;
 
 namespace UnityEngine
 {
@@ -41,9 +42,23 @@ namespace UnityEngine
             }
         }
 
-        public static void Wait(float seconds)
+        // With realTime each frame also takes its time, as the engine's frames do (a start's wait).
+        public static void Wait(float seconds, bool realTime = false)
         {
-            Step((int)Math.Ceiling(seconds / frameTime - 1e-4));
+            int frames = (int)Math.Ceiling(seconds / frameTime - 1e-4);
+            for (int i = 0; i < frames; i++)
+            {
+                Step();
+                if (realTime)
+                    Thread.Sleep(TimeSpan.FromSeconds(frameTime));
+            }
+        }
+
+        // What a start does to the game outside the frame (a click, a load): an exception is logged
+        // and the session goes on, as in Unity.
+        public static void Run(Action action)
+        {
+            Scene.Call(action);
         }
 
         // Destroys everything without messages, clears PlayerPrefs and sets the time back to 0.

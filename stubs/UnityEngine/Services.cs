@@ -1,5 +1,5 @@
-// Plain stand-in for the Unity engine (not Unity's code): PlayerPrefs (in memory), Application, Debug,
-// WWW, JsonUtility and SceneManager.
+// Plain stand-in for the Unity engine (not Unity's code): PlayerPrefs (kept in PlayerPrefs.json beside
+// the program), Application, Debug, WWW, JsonUtility and SceneManager.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,7 +11,26 @@ namespace UnityEngine
 {
     public static class PlayerPrefs
     {
-        static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        static readonly string file = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.json");
+        static Dictionary<string, object> loaded;
+
+        // Read from the file at first use.
+        static Dictionary<string, object> values
+        {
+            get
+            {
+                if (loaded == null)
+                {
+                    loaded = new Dictionary<string, object>();
+                    if (File.Exists(file))
+                    {
+                        foreach (var p in JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(file)))
+                            loaded[p.Key] = p.Value.ValueKind == JsonValueKind.Number ? p.Value.GetInt32() : (object)p.Value.GetString();
+                    }
+                }
+                return loaded;
+            }
+        }
 
         public static int GetInt(string key, int defaultValue = 0)
         {
@@ -21,6 +40,7 @@ namespace UnityEngine
         public static void SetInt(string key, int value)
         {
             values[key] = value;
+            Write();
         }
 
         public static string GetString(string key, string defaultValue = "")
@@ -31,17 +51,33 @@ namespace UnityEngine
         public static void SetString(string key, string value)
         {
             values[key] = value;
+            Write();
         }
 
         public static void DeleteAll()
         {
             values.Clear();
+            Write();
+        }
+
+        static void Write()
+        {
+            File.WriteAllText(file, JsonSerializer.Serialize(loaded));
         }
     }
 
     public static class Application
     {
-        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+        // The machine's language setting (LC_ALL, else LANG): zh Chinese, ja Japanese, else English.
+        public static SystemLanguage systemLanguage { get; set; } = Language(Environment.GetEnvironmentVariable("LC_ALL"), Environment.GetEnvironmentVariable("LANG"));
+
+        static SystemLanguage Language(string all, string lang)
+        {
+            string setting = string.IsNullOrEmpty(all) ? lang ?? string.Empty : all;
+            if (setting.StartsWith("zh"))
+                return SystemLanguage.Chinese;
+            return setting.StartsWith("ja") ? SystemLanguage.Japanese : SystemLanguage.English;
+        }
 
         public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
 
