@@ -103,8 +103,11 @@ namespace Tests
             var d = Make<InputDoor>(c =>
             {
                 Tars(c); c.keys = List(k1, k2); c.inputText = L("1", "2"); c.correctText = "21";
-                c.showNowText = code; c.stepsAdd = "Door";
+                c.showNowText = code; c.stepsAdd = "Door"; c.rawColor = true;
             });
+            // No clear button: a wrong code of full length clears itself.
+            Tap(k1); Tap(k2);
+            Assert.Equal("", code.text);
             Tap(k2); Tap(k1);
             Assert.Equal("21", code.text);
             Solved(d, true);
@@ -125,9 +128,9 @@ namespace Tests
                 Tars(c); c.keys = List(k1, k2); c.inputText = L("1", "2"); c.correctText = "12";
                 c.showNowText = code; c.clearButton = clear; c.canRepeat = false; c.stepsNeed = L("Power");
             });
-            Tap(k2); Tap(k1);
-            Assert.Equal("21", code.text);
-            Assert.False(On(k1));
+            Tap(k2);
+            Assert.Equal("2", code.text);
+            Assert.False(On(k2));
             Click("Clear");
             Assert.Equal("", code.text);
             Tap(k1); Tap(k2);
@@ -211,7 +214,7 @@ namespace Tests
             {
                 Tars(c); c.gos = List(d1, d2); c.rotateAngle = 90; c.correctKeys = new[] { 90f, 180f };
             });
-            TapWait(d1); TapWait(d2); Solved(d, false); TapWait(d2); Solved(d, true); TapWait(d1);
+            TapWait(d1); Tap(d2); Solved(d, false); TapWait(d2); Solved(d, true); TapWait(d1);
             Assert.Equal(90f, Z(d1.transform), 1);
 
             // A saved solve: the dial is set and stays.
@@ -233,6 +236,18 @@ namespace Tests
             TapWait(c4);
             Assert.Equal(180f, Z(d4.transform), 1);
             Assert.False(Steps.CheckStep("Dial"));
+
+            // Controllers are locked once solved; angles agree the shortest way round (540 is 180,
+            // 359.95 is 0), and a tap while a turn runs turns one whole step more.
+            GameObject d5 = Obj("D5", 30), d6 = Obj("D6", 32), c5 = Obj("C5", 34), c6 = Obj("C6", 36);
+            d6.transform.rotation = Quaternion.Euler(0, 0, 269.95f);
+            var l4 = Make<RotateKeyDoor>(c =>
+            {
+                Tars(c); c.gos = List(d5, d6); c.controlers = List(c5, c6); c.rotateAngle = 90;
+                c.correctKeys = new[] { 540f, 0f };
+            }, 46, name: "Lock4");
+            TapWait(c6); TapWait(c5); Solved(l4, false); TapWait(c5); Solved(l4, true); TapWait(c5);
+            Assert.Equal(180f, Z(d5.transform), 1);
         }
 
         [Fact]
@@ -397,7 +412,7 @@ namespace Tests
             close.SetActive(true); Host.Step(2);
             Assert.Equal(0, gc.secondaryRoot.childCount);
             Assert.Equal("Z3HallRight(Clone)", gc.mainRoot.GetChild(0).name);
-            Host.Wait(2.1f);
+            Host.Wait(2.7f);
             Assert.Null(Find("TimeChange(Clone)"));
             Assert.Empty(Host.errors);
         }
@@ -497,7 +512,7 @@ namespace Tests
             var fx = Make<ShowDelaydes>(c => Obj("Spark", 34, 5, parent: c.gameObject), 36, 5);
             Host.Wait(1.8f);
             Assert.NotNull(Find("Spark"));
-            Host.Wait(0.3f);
+            Host.Wait(0.9f);
             Assert.True(fx == null);
         }
 

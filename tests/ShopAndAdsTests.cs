@@ -215,6 +215,7 @@ namespace Tests
             Click("OptionButton");
             Host.Wait(1);
             Click("GoldCreate");
+            Click("Close"); // ignored while the panel opens, and the button still closes it later
             Host.Wait(0.5f);
             Assert.Equal("ShopRoot", Find("UnityADPanel(Clone)").transform.parent.name);
             Assert.Equal("3", TextOf("Count"));

@@ -9,7 +9,7 @@ public class ScreenBlack : MonoBehaviour
         var img = GetComponent<Image>();
         img.DOKill();
         img.color = Color.black;
-        img.DOFade(0, 0.6f).OnKill(() =>
+        img.DOFade(0, 0.6f).OnComplete(() =>
         {
             gameObject.SetActive(false);
         });

@@ -21,6 +21,7 @@ public class ShowDelaydes : MonoBehaviour
                 spr.DOFade(0, 0.6f);
             }
         }
+        yield return new WaitForSeconds(0.6f);
         Destroy(this.gameObject);
     }
 }

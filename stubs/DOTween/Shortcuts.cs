@@ -25,12 +25,7 @@ namespace DG.Tweening
         // Turns from a toward b the shortest way round.
         static float LerpAngle(float a, float b, float t)
         {
-            float d = (b - a) % 360f;
-            if (d > 180f)
-                d -= 360f;
-            else if (d < -180f)
-                d += 360f;
-            return a + d * t;
+            return a + Mathf.DeltaAngle(a, b) * t;
         }
 
         static Tweener Make(Component target, float duration, System.Func<float> get, System.Action<float> set,
@@ -154,10 +149,13 @@ namespace DG.Tweening
                 (a, b, t) => t >= 1f ? b : b.Substring(0, (int)(b.Length * t)));
         }
 
-        /// <summary>Stops every tween of target where it is and fires their OnKill; returns how many.</summary>
-        public static int DOKill(this Component target)
+        /// <summary>
+        /// Stops every tween of target where it is, or with complete at its end value, and fires
+        /// their callbacks; returns how many.
+        /// </summary>
+        public static int DOKill(this Component target, bool complete = false)
         {
-            return Tween.KillAll(target);
+            return Tween.KillAll(target, complete);
         }
     }
 }

@@ -129,25 +129,38 @@ namespace DG.Tweening
             tweens.Remove(this);
         }
 
-        /// <summary>Stops the tween where it is and fires OnKill (not OnComplete).</summary>
-        internal void Kill()
+        /// <summary>
+        /// Stops the tween where it is and fires OnKill (not OnComplete); with complete, a tween
+        /// that does not loop for ever ends as if it had run out.
+        /// </summary>
+        internal void Kill(bool complete = false)
         {
             if (killed)
                 return;
+            if (complete && loops >= 0)
+            {
+                if (!started)
+                {
+                    started = true;
+                    Begin();
+                }
+                Complete(loops == 0 ? 1 : loops);
+                return;
+            }
             Remove();
             if (onKill != null)
                 onKill();
         }
 
-        /// <summary>Kills every running tween of target; returns how many.</summary>
-        internal static int KillAll(Component target)
+        /// <summary>Kills (or completes) every running tween of target; returns how many.</summary>
+        internal static int KillAll(Component target, bool complete = false)
         {
             int n = 0;
             foreach (Tween t in tweens.ToArray())
             {
                 if (!t.killed && ReferenceEquals(t.target, target))
                 {
-                    t.Kill();
+                    t.Kill(complete);
                     n++;
                 }
             }

@@ -126,6 +126,17 @@ namespace UnityEngine
             return (float)Math.Atan2(y, x);
         }
 
+        /// <summary>The shortest turn from current to target, in -180..180.</summary>
+        public static float DeltaAngle(float current, float target)
+        {
+            float d = (target - current) % 360f;
+            if (d > 180f)
+                d -= 360f;
+            else if (d < -180f)
+                d += 360f;
+            return d;
+        }
+
         public static float PingPong(float t, float length)
         {
             float m = t % (length * 2);

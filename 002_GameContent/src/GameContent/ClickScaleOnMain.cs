@@ -71,19 +71,20 @@ namespace GameContent
 
             if ( scaleTar != null )
             {
+                // Kills earlier tweens first, whose OnKill puts scaleTar back, so a second tap
+                // cannot leave scale or position half-finished.
+                scaleTar.DOKill();
                 // Saves the local position before jumping to this object so the tween can fly back
                 // to it.
                 Vector3 localRawPos = scaleTar.localPosition;
                 scaleTar.position = transform.position;
                 Vector3 rawScale = scaleTar.localScale;
-                // Kills earlier tweens so a second tap cannot leave scale or position
-                // half-finished.
-                scaleTar.DOKill();
                 scaleTar.localScale = Vector3.zero;
                 scaleTar.DOLocalMove( localRawPos, 0.3f );
-                scaleTar.DOScale( 1, 0.3f ).OnKill( () => {
-                    // Restores the saved position even if the move tween is cut short.
+                scaleTar.DOScale( rawScale, 0.3f ).OnKill( () => {
+                    // Restores the saved position and scale even if the tweens are cut short.
                     scaleTar.localPosition = localRawPos;
+                    scaleTar.localScale = rawScale;
                 } );
             }
         }

@@ -28,6 +28,9 @@ namespace GameContent
 
         public void PressDown(Vector3 inputPosition)
         {
+            // A turn still running is finished first, so the next one starts from a whole step.
+            rotateTar.DOKill(true);
+
             // Turning stops once the lock is solved without finishCanRotate.
             if (finish)
                 return;

@@ -48,10 +48,9 @@ namespace GameContent
                     Debug.Log( "InputText.Count Out Of Rang!!!!!" );
                     return;
                 }
-                var img = keys[i].GetComponent<Image>();
+                var img = keys[i].GetComponent<SpriteRenderer>();
 
-                // With rawColor, each key's Image color becomes its normal color; keys without an
-                // Image throw here.
+                // With rawColor, each key's SpriteRenderer color becomes its normal color.
                 if ( rawColor == true )
                 {
                     normalColor = img.color;
@@ -67,7 +66,7 @@ namespace GameContent
 
         public void InputAKey( string str )
         {
-            // Input is appended without a length check against maxInputLength.
+            // A wrong entry that reaches maxInputLength is cleared in CheckKeys.
             nowKey += str;
             if ( showNowText != null )
             {
@@ -100,10 +99,15 @@ namespace GameContent
 
         public void CheckKeys()
         {
-            // Only an exact full match continues; any prefix or longer string just logs and waits.
+            // Only an exact full match continues; a shorter wrong entry waits, one of
+            // maxInputLength is cleared so the code can be typed again.
             if ( correctText != nowKey )
             {
                 Debug.Log( nowKey + " :  " + correctText );
+                if ( nowKey.Length >= maxInputLength )
+                {
+                    ClearInPut();
+                }
                 return;
             }
 

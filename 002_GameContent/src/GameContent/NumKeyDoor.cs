@@ -75,10 +75,7 @@ namespace GameContent
         {
             if (NowKey == CorrectKey)
             {
-                SoundsManager.PlaySound_OpenDoor();
-
-                // A right key still does nothing until all required steps are done, and the door
-                // sound has already played by then.
+                // A right key still does nothing until all required steps are done.
                 if (stepsNeed.Count > 0)
                 {
                     foreach (var v in stepsNeed)
@@ -87,6 +84,8 @@ namespace GameContent
                             return;
                     }
                 }
+
+                SoundsManager.PlaySound_OpenDoor();
 
                 // Unless finishContinue is set, the wheels stop taking clicks once the key is
                 // right.

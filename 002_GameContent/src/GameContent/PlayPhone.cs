@@ -43,9 +43,9 @@ namespace GameContent{
                 }
             }else if(Input.GetMouseButtonUp(0)&&chose)
             {
-                // eulerAngles.z is in 0..360, so -30 must be stored as 330. A miss, or a release
-                // past the list, fails the puzzle until OnEnable resets it.
-                if(index >= correctAngles.Count || Mathf.Abs(transform.rotation.eulerAngles.z-correctAngles[index])>10)
+                // Angles are compared the shortest way round, so -30 and 330 agree. A miss, or a
+                // release past the list, fails the puzzle until OnEnable resets it.
+                if(index >= correctAngles.Count || Mathf.Abs(Mathf.DeltaAngle(transform.rotation.eulerAngles.z,correctAngles[index]))>10)
                 {
                     failed = true;
                     Debug.Log("failed");

@@ -67,9 +67,8 @@ namespace GameContent
 
             for (int i = 0; i < a.Length; i++)
             {
-                // A gap of 360 or more is counted as a match, so 0 and 360 agree; differences that
-                // are not exact multiples, such as 359.9, still fail unless x covers them.
-                if (Mathf.Abs(a[i] - b[i]) > x&& Mathf.Abs(a[i] - b[i])<360)
+                // Angles are compared the shortest way round, so 0, 360 and 359.9 agree.
+                if (Mathf.Abs(Mathf.DeltaAngle(a[i], b[i])) > x)
                 {
                     return false;
                 }
@@ -104,13 +103,13 @@ namespace GameContent
             }
 
 
-            // Locks dials that have a ClickToRotate on the dial itself; handlers placed on
-            // separate controllers are not reached.
+            // Locks the click handlers, on the controllers when there are any, else on the dials.
             if (!finishCanRotate)
             {
-                for (int i = 0; i < gos.Count; i++)
+                var cons = controlers.Count > 0 ? controlers : gos;
+                for (int i = 0; i < cons.Count; i++)
                 {
-                    ClickToRotate v = gos[i].GetComponent<ClickToRotate>();
+                    ClickToRotate v = cons[i].GetComponent<ClickToRotate>();
                     if (v!=null)
                     {
                         v.finish = true;

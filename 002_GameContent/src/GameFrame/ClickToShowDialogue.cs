@@ -117,9 +117,6 @@ namespace GameFrame
                     string toolName = UIManager.instance.GetCurrentToolName();
                     if ( usingNames.Contains( toolName ) == false )
                         return;
-                    // A tool use is spent before the onlyOnce check, so a tap on an already-shown
-                    // dialogue still uses it up.
-                    UIManager.instance.choosingTool.GetComponent<ClickOnTools>().DecreaseUseTims();
                 }
 
                 // Unlike the padding in Awake, the tap path does not pad order, so it must already
@@ -139,6 +136,11 @@ namespace GameFrame
                     {
                         PlayerPrefs.SetString( name + "dialogue", "5" );
                     }
+                }
+                // A tool use is spent only when the dialogue is shown.
+                if ( usingNames.Count > 0 )
+                {
+                    UIManager.instance.choosingTool.GetComponent<ClickOnTools>().DecreaseUseTims();
                 }
                 StartCoroutine( StartDialogue() );
             }

@@ -70,8 +70,11 @@
               Button closeBtn = transform.Find("Panel/Close").GetComponent<Button>();
               closeBtn.onClick.AddListener(delegate
               {
-                  // Disabled at once so repeated taps cannot start a second close.
-                  closeBtn.interactable = false;
+                  // Disabled once the close starts so repeated taps cannot start a second close.
+                  if (UIManager.instance.isFree)
+                  {
+                      closeBtn.interactable = false;
+                  }
                   CloseGoldPanel();
               });
               UpdateExplainText();
