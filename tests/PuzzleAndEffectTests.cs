@@ -214,6 +214,7 @@ namespace Tests
             {
                 Tars(c); c.gos = List(d1, d2); c.rotateAngle = 90; c.correctKeys = new[] { 90f, 180f };
             });
+            // The second tap on D2 comes while its first turn runs, and turns one whole step more.
             TapWait(d1); Tap(d2); Solved(d, false); TapWait(d2); Solved(d, true); TapWait(d1);
             Assert.Equal(90f, Z(d1.transform), 1);
 
@@ -238,7 +239,7 @@ namespace Tests
             Assert.False(Steps.CheckStep("Dial"));
 
             // Controllers are locked once solved; angles agree the shortest way round (540 is 180,
-            // 359.95 is 0), and a tap while a turn runs turns one whole step more.
+            // 359.95 is 0).
             GameObject d5 = Obj("D5", 30), d6 = Obj("D6", 32), c5 = Obj("C5", 34), c6 = Obj("C6", 36);
             d6.transform.rotation = Quaternion.Euler(0, 0, 269.95f);
             var l4 = Make<RotateKeyDoor>(c =>
