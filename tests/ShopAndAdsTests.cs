@@ -266,7 +266,7 @@ namespace Tests
         {
             Host.Step(2);
             Assert.Equal(33, ReadXml.tipsAll.Count);
-            Assert.Equal("Paper note", ReadXml.tipsAll["1Paper美国"]);
+            Assert.Equal("Paper note", ReadXml.tipsAll["1_Paper美国"]);
             Assert.Equal("得想办法出去。", ReadXml.tipsAll[new TipsInfo(1, 2, SystemLanguage.ChineseTraditional).total]);
             Assert.Equal("Where am I? The door is locked.", ReadXml.tipsAll[new TipsInfo(1, 1, SystemLanguage.English).total]);
             Assert.Empty(Host.errors);

@@ -102,10 +102,10 @@ namespace UnityEngine
     }
 
     // A path or file:// is read from disk, http:// is fetched.
-    public class WWW
+    public class WWW : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
-        readonly Task<string> request;
+        Task<string> request;
         string textValue = string.Empty;
         string errorValue;
 
@@ -138,6 +138,13 @@ namespace UnityEngine
                     return request.Exception.GetBaseException().Message;
                 return errorValue;
             }
+        }
+
+        // Drops the request and the text it read.
+        public void Dispose()
+        {
+            request = null;
+            textValue = string.Empty;
         }
     }
 

@@ -82,9 +82,9 @@ namespace GameFrame
             }
             foreach ( var item in dialogueIndexes )
             {
-                // Key is level + index + language suffix; a missing key throws
+                // Key is level + "_" + index + language suffix; a missing key throws
                 // KeyNotFoundException from the dictionary.
-                string key = GameController.level.ToString() + item + language;
+                string key = GameController.level.ToString() + "_" + item + language;
                 Debug.Log( key );
                 contents.Add( ReadXml.tipsAll[key] );
             }

@@ -34,6 +34,7 @@ namespace GameFrame
             yield return www;
             Debug.Log(www.text);
             lvrXml.LoadXml(www.text);
+            www.Dispose();
             var newElem = lvrXml.LastChild;
 
             XmlNodeList buy = null;
@@ -112,7 +113,7 @@ namespace GameFrame
             }
         }
 
-        public string total => gameID.ToString() + page.ToString() + language;
+        public string total => gameID.ToString() + "_" + page.ToString() + language;
         
     }
 }

@@ -46,10 +46,10 @@ namespace GameFrame
             content.text = tip ?? string.Empty;
         }
 
-        // Hints are keyed like the other texts: level, page ("T" + id), area.
+        // Hints are keyed like the other texts: level, "_", page ("T" + id), area.
         private static string Key(int id)
         {
-            return level + "T" + id + UIManager.GetArea();
+            return level + "_T" + id + UIManager.GetArea();
         }
     }
 }
