@@ -82,9 +82,9 @@ namespace GameFrame
             }
             foreach ( var item in dialogueIndexes )
             {
-                // Key is level + "_" + index + language suffix; a missing key throws
+                // Key is TipsInfo's: level, index and language suffix; a missing key throws
                 // KeyNotFoundException from the dictionary.
-                string key = GameController.level.ToString() + "_" + item + language;
+                string key = new TipsInfo(GameController.level.ToString(), item, language).total;
                 Debug.Log( key );
                 contents.Add( ReadXml.tipsAll[key] );
             }

@@ -46,10 +46,10 @@ namespace GameFrame
             content.text = tip ?? string.Empty;
         }
 
-        // Hints are keyed like the other texts: level, "_", page ("T" + id), area.
+        // Hints are keyed like the other texts (TipsInfo.total): level, page ("T" + id), area.
         private static string Key(int id)
         {
-            return level + "_T" + id + UIManager.GetArea();
+            return new TipsInfo(level.ToString(), "T" + id, UIManager.GetArea()).total;
         }
     }
 }

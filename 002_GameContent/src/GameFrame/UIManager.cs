@@ -312,7 +312,7 @@
                   return;
               }
               // Throws if the key is missing from tipsAll.
-              toolNameShowText.text = ReadXml.tipsAll[GameController.level + "_" + toolName + Area];
+              toolNameShowText.text = ReadXml.tipsAll[new TipsInfo(GameController.level.ToString(), toolName, Area).total];
               // Fades in over 0.6s, then fades to 0.8 alpha over 2s and hides the text.
               toolNameShowText.DOColor(Color.white,0.6f).OnComplete(delegate {
                   toolNameShowText.DOFade(0.8f,2f).OnKill(delegate { toolNameShowText.gameObject.SetActive(false); });
