@@ -113,7 +113,7 @@ namespace GameFrame
             }
         }
 
-        public string total => gameID.ToString() + "_" + page.ToString() + language;
+        public string total => gameID + "_" + page + language;
         
     }
 }

@@ -44,7 +44,7 @@ namespace GameFrame
         /// </summary>
         public static void LookAt(Transform rotateTar, Vector3 position, Vector2 head)
         {
-            float angle = CalculateAngle(head, (Vector2)rotateTar.position, position);
+            float angle = CalculateAngle(head, rotateTar.position, position);
             rotateTar.transform.localEulerAngles = new Vector3(0, 0, angle);
         }
 

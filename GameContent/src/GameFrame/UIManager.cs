@@ -341,7 +341,7 @@
           //显示unityAD界面
           public static void ShowUnityADPanel()
           {
-              UnityEngine.GameObject go = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIRes/UnityADPanel"), instance.shopRoot, false);
+              UnityEngine.GameObject go = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIRes/UnityADPanel"), instance.shopRoot, false);
               ScaleToBig(go.transform);
           }
           //显示提示界面
@@ -351,14 +351,14 @@
               {
                   ADS.instance.ShowInterstitial();
               }
-              UnityEngine.GameObject go = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIRes/TipsPanel"), instance.tipsRoot, false);
+              UnityEngine.GameObject go = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIRes/TipsPanel"), instance.tipsRoot, false);
               ScaleToBig(go.transform);
           }
           //显示商店
           public static void ShowShopPanel()
           {
               // The shop is parented under tipsRoot, not shopRoot.
-              UnityEngine.GameObject go = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIRes/ShopPanel"), instance.tipsRoot, false);
+              UnityEngine.GameObject go = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIRes/ShopPanel"), instance.tipsRoot, false);
               instance.shopPanel = go.transform;
               // Opening the shop also slides in the coin strip so the balance is visible.
               instance.ShowOption();
@@ -379,13 +379,13 @@
               // sprite from Tools/<toolName>.
               if (target == null)
               {
-                  Picture = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<GameObject>("UsingThings/Paper"), instance.usingRoot, false);
+                  Picture = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<GameObject>("UsingThings/Paper"), instance.usingRoot, false);
                   Sprite tempSprite = Resources.Load<Sprite>("Tools/" + toolName);
                   Picture.GetComponent<Image>().sprite = tempSprite;
               }
               else
               {
-                  Picture = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(target, instance.usingRoot, false);
+                  Picture = UnityEngine.Object.Instantiate(target, instance.usingRoot, false);
               }
               Picture.name = toolName;
               instance.currentOpenPanel = Picture.transform;
@@ -450,7 +450,7 @@
               // When every slot is full the row moves by one slot spacing (child 0 minus child 1
               // in y) before a new empty slot is added. Needs at least two children.
               instance.toolRoot.DOMoveY(instance.toolRoot.position.y + (instance.toolRoot.GetChild(0).position.y - instance.toolRoot.GetChild(1).position.y), 0.1f);
-              return ((UnityEngine.GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<GameObject>("UIRes/EmptyTool"), instance.toolRoot, false)).transform;
+              return UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<GameObject>("UIRes/EmptyTool"), instance.toolRoot, false).transform;
           }
           //得到ui界面工具
           public static Transform InitTool(string toolName, int useTimes, string readName = null)
@@ -458,7 +458,7 @@
               Transform emptyTransform = GetEmptyGrid();
               emptyTransform.name = toolName;
               //工具选择图标
-              UnityEngine.GameObject pic = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<GameObject>("UIRes/ToolPic"), emptyTransform, false);
+              UnityEngine.GameObject pic = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<GameObject>("UIRes/ToolPic"), emptyTransform, false);
               pic.name = "ToolPic";
               ClickOnTools tool = emptyTransform.GetComponent<ClickOnTools>();
               tool.useTimes = useTimes;
@@ -472,7 +472,7 @@
                   tool.readName = toolName;
               }
               //工具读取图标
-              UnityEngine.GameObject readTool = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<GameObject>("UIRes/ReadTool"), emptyTransform, false);
+              UnityEngine.GameObject readTool = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<GameObject>("UIRes/ReadTool"), emptyTransform, false);
               readTool.GetComponent<Button>().onClick.AddListener(delegate
               {
                   if (instance.isFree)
@@ -487,7 +487,7 @@
           {
               Transform toolInited = InitTool(toolName, useTime, readName);
               GameObject pic = toolInited.Find("ToolPic").gameObject;
-              GameObject pic2 = (GameObject)UnityEngine.Object.Instantiate(pic.gameObject, instance.totalPanel, false);
+              GameObject pic2 = UnityEngine.Object.Instantiate(pic.gameObject, instance.totalPanel, false);
               pic.gameObject.SetActive(false);
               pic2.transform.position = position;
               // A copy of the icon pops to 1.6x at the given spot and flies to the slot, then the
