@@ -46,14 +46,12 @@ public class PutSp : MonoBehaviour,IPointerClickHandler
         Transform tr = UIManager.instance.toolRoot.Find(des1);
         if (tr != null)
         {
-            ClickOnTools a = tr.GetComponent<ClickOnTools>();
-            a.DestoryTool();
+            tr.GetComponent<ClickOnTools>().DestoryTool();
         }
         Transform tr2 = UIManager.instance.toolRoot.Find(des2);
         if (tr2 != null)
         {
-            ClickOnTools b  = tr2.GetComponent<ClickOnTools>();
-            b.DestoryTool();
+            tr2.GetComponent<ClickOnTools>().DestoryTool();
         }
         GameObject timeChange2 = Instantiate(Resources.Load<GameObject>("TimeChange"));
         yield return new WaitForSeconds(1.6f);

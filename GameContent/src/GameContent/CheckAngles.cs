@@ -29,8 +29,7 @@ namespace GameContent
 			string debugString = string.Empty;
             foreach (Transform t in trans)
             {
-				Vector3 ve = t.rotation.eulerAngles;
-				int a = GetNum(ve.z) ;
+				int a = GetNum(t.rotation.eulerAngles.z) ;
                 sum += a;
 				debugString += "_"+a;
             }

@@ -182,8 +182,7 @@ namespace GameContent
 
         public static void AddClickToInput( InputDoor parent, string represent, GameObject go, Color nomal, Color choosing)
         {
-            var clickT = go.AddComponent<ClickToInput>();
-            clickT.Sets( parent, represent, nomal, choosing );
+            go.AddComponent<ClickToInput>().Sets( parent, represent, nomal, choosing );
         }
 
         public void Pressing( Vector3 inputPosition )

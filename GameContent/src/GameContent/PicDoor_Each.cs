@@ -26,8 +26,7 @@ namespace GameContent
 
         void ClickTar(GameObject go)
         {
-            var index = tars.IndexOf(go);
-            var ss = spriteArray[index].s;
+            var ss = spriteArray[tars.IndexOf(go)].s;
             var num = ss.IndexOf(go.GetComponent<SpriteRenderer>().sprite);
             // Moves to the next sprite and wraps after the last; a sprite not in the list gives -1
             // and moves to index 0.

@@ -104,8 +104,7 @@ namespace GameFrame
             // Parented under totalPanel without keeping world position, so the prefab keeps its UI
             // layout.
             dialogue = Instantiate( Resources.Load<GameObject>( "UIRes/DialogueMask" ),UIManager.instance.totalPanel,false);
-            DialogueControl dc = dialogue.GetComponent<DialogueControl>();
-            dc.Set_Order_Contents( contents, order, open, close, notSave );
+            dialogue.GetComponent<DialogueControl>().Set_Order_Contents( contents, order, open, close, notSave );
         }
         public void PressDown( Vector3 inputPosition )
         {
@@ -114,8 +113,7 @@ namespace GameFrame
                 Debug.Log( "pressDia" );
                 if ( usingNames.Count > 0 )
                 {
-                    string toolName = UIManager.instance.GetCurrentToolName();
-                    if ( usingNames.Contains( toolName ) == false )
+                    if ( usingNames.Contains( UIManager.instance.GetCurrentToolName() ) == false )
                         return;
                 }
 

@@ -300,8 +300,6 @@
           //新添加的显示工具名称，（打开工具面板时显示工具名称
           public void ShowToolName(string toolName)
           {
-              string Area = GetArea();
-  
               toolNameShowText.DOKill();
               toolNameShowText.gameObject.SetActive(true);
               toolNameShowText.color = Color.clear;
@@ -312,7 +310,7 @@
                   return;
               }
               // Throws if the key is missing from tipsAll.
-              toolNameShowText.text = ReadXml.tipsAll[new TipsInfo(GameController.level.ToString(), toolName, Area).total];
+              toolNameShowText.text = ReadXml.tipsAll[new TipsInfo(GameController.level.ToString(), toolName, GetArea()).total];
               // Fades in over 0.6s, then fades to 0.8 alpha over 2s and hides the text.
               toolNameShowText.DOColor(Color.white,0.6f).OnComplete(delegate {
                   toolNameShowText.DOFade(0.8f,2f).OnKill(delegate { toolNameShowText.gameObject.SetActive(false); });
@@ -380,8 +378,7 @@
               if (target == null)
               {
                   Picture = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<GameObject>("UsingThings/Paper"), instance.usingRoot, false);
-                  Sprite tempSprite = Resources.Load<Sprite>("Tools/" + toolName);
-                  Picture.GetComponent<Image>().sprite = tempSprite;
+                  Picture.GetComponent<Image>().sprite = Resources.Load<Sprite>("Tools/" + toolName);
               }
               else
               {
