@@ -8,11 +8,11 @@
       // Use this for initialization
       void Start()
       {
-          GameFrame.Extend.AddClickUp(gameObject,Ba);
+          GameFrame.Extend.AddClickUp(gameObject,BackToMain);
           
       }
   
-      void Ba(GameObject g)
+      void BackToMain(GameObject g)
       {
           GameFrame.UIManager.instance.BackToMainDo();
       }

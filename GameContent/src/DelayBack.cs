@@ -7,10 +7,10 @@ public class DelayBack : MonoBehaviour
 {
     void Start()
     {
-        StartCoroutine(DelB());
+        StartCoroutine(BackAfterDelay());
     }
 
-    IEnumerator DelB()
+    IEnumerator BackAfterDelay()
     {
         // Waits one frame and then 0.2 s before returning to the main view.
         yield return null;

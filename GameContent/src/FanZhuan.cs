@@ -6,35 +6,35 @@ public class FanZhuan : MonoBehaviour, IPointerClickHandler
 {
     public Sprite s2;
     private Sprite raw;
-    private bool hasF, fing;
+    private bool flipped, flipping;
 
     void Start()
     {
         raw = GetComponent<Image>().sprite;
     }
 
-    void FanZ()
+    void Flip()
     {
         // Clicks are ignored while a flip is running.
-        if (fing)
+        if (flipping)
         {
             return;
         }
-        fing = true;
-        Sprite showTurn = hasF ? raw : s2;
-        // Shrinks to zero width, swaps the sprite while edge-on, then grows back. hasF tracks
+        flipping = true;
+        Sprite showTurn = flipped ? raw : s2;
+        // Shrinks to zero width, swaps the sprite while edge-on, then grows back. flipped tracks
         // which face is showing.
         transform.DOScaleX(0f, 0.2f).OnKill(() =>
           {
               GetComponent<Image>().sprite = showTurn;
               transform.DOScale(1f, 0.2f);
-              hasF = !hasF;
-              fing = false;
+              flipped = !flipped;
+              flipping = false;
           });
     }
 
     public void OnPointerClick(PointerEventData eventData)
     {
-        FanZ();
+        Flip();
     }
 }

@@ -32,7 +32,7 @@ public class PutSp : MonoBehaviour,IPointerClickHandler
 
     private void Turn()
     {
-        StartCoroutine(TTTT());
+        StartCoroutine(LoadWithTransitions());
     }
 
     /// <summary>
@@ -40,7 +40,7 @@ public class PutSp : MonoBehaviour,IPointerClickHandler
     /// overlap: TimeChangeXS appears at 1.6 s, TimeChange goes one frame later, and TimeChangeXS
     /// goes 2 s after that.
     /// </summary>
-    IEnumerator TTTT()
+    IEnumerator LoadWithTransitions()
     {
         ClickToLoadScene.LoadMain(loadFolderName, loadSceneName);
         Transform tr = UIManager.instance.toolRoot.Find(des1);
@@ -53,13 +53,13 @@ public class PutSp : MonoBehaviour,IPointerClickHandler
         {
             tr2.GetComponent<ClickOnTools>().DestoryTool();
         }
-        GameObject timeChange2 = Instantiate(Resources.Load<GameObject>("TimeChange"));
+        GameObject timeChange = Instantiate(Resources.Load<GameObject>("TimeChange"));
         yield return new WaitForSeconds(1.6f);
-        GameObject timeChange = Instantiate(Resources.Load<GameObject>("TimeChangeXS"));
+        GameObject timeChangeXS = Instantiate(Resources.Load<GameObject>("TimeChangeXS"));
         yield return null;
-        Destroy(timeChange2);
-        yield return new WaitForSeconds(2);
         Destroy(timeChange);
+        yield return new WaitForSeconds(2);
+        Destroy(timeChangeXS);
         yield return null;
         // The black background and des are removed only after both transitions end.
         UIManager.instance.bigBlackBG.SetActive(false);

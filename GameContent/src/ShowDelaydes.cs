@@ -7,9 +7,9 @@ public class ShowDelaydes : MonoBehaviour
 {
     void Start()
     {
-        StartCoroutine(DDDDD());
+        StartCoroutine(FadeAndDestroy());
     }
-    IEnumerator DDDDD()
+    IEnumerator FadeAndDestroy()
     {
         // After 2 seconds, fades every child sprite out, then removes this object.
         yield return new WaitForSeconds(2);

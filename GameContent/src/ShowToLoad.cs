@@ -8,10 +8,10 @@ public class ShowToLoad : MonoBehaviour
 {
     void Start()
     {
-        StartCoroutine(WWWWW());
+        StartCoroutine(LoadAfterDelay());
     }
 
-    IEnumerator WWWWW()
+    IEnumerator LoadAfterDelay()
     {
         // After one second, returns to main, plays the transition and loads Z5LeftRoom.
         yield return new WaitForSeconds(1);

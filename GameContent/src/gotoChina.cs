@@ -7,7 +7,7 @@ public class gotoChina : MonoBehaviour
 {
     private Button close_btn1, updata_btn;
     private Transform root;
-    private Text Tatilmessage;
+    private Text titleMessage;
     private Text messageText;
     public Text tipText;
     void Awake()
@@ -17,7 +17,7 @@ public class gotoChina : MonoBehaviour
         root.DOScale(new Vector3(1, 1, 1), 0.4f).SetEase(Ease.OutBack);
         close_btn1 = transform.Find("root/no").GetComponent<Button>();
         updata_btn = transform.Find("root/ok").GetComponent<Button>();
-        Tatilmessage = transform.Find("root/message1").GetComponent<Text>();
+        titleMessage = transform.Find("root/message1").GetComponent<Text>();
         messageText = transform.Find("root/message").GetComponent<Text>();
         close_btn1.onClick.AddListener(NoUp);
         updata_btn.onClick.AddListener(OkUp);

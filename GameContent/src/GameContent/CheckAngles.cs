@@ -16,7 +16,7 @@ namespace GameContent
 		private void Start()
         {
 			foreach(Transform t in trans){
-				t.gameObject.AddComponent<CheckAngloeCLick>().c = this;
+				t.gameObject.AddComponent<CheckAngleClick>().checkAngles = this;
 			}
         }
 
@@ -64,13 +64,13 @@ namespace GameContent
 		}
 	}
 
-	public class CheckAngloeCLick: MonoBehaviour,IClickable
+	public class CheckAngleClick: MonoBehaviour,IClickable
 	{
-		public CheckAngles c;
+		public CheckAngles checkAngles;
 
 		public void PressDown(Vector3 inputPosition)
 		{
-			StartCoroutine(c.Check());
+			StartCoroutine(checkAngles.Check());
 
 		}
 

@@ -25,17 +25,17 @@ namespace GameContent
         public Button checkKeyButton;
         void Start()
         {
-            foreach (var VARIABLE in Keys)
+            foreach (var key in Keys)
             {
-                if (VARIABLE == null) continue;
+                if (key == null) continue;
 
                 if (!NotNums)
                 {
-                    ClickToChangeNum.AddClickToChangeNum(VARIABLE, this);
+                    ClickToChangeNum.AddClickToChangeNum(key, this);
                 }
                 else
                 {
-                    ClickToChangeText.AddClickToChangeText(VARIABLE, this, ChangeText);
+                    ClickToChangeText.AddClickToChangeText(key, this, ChangeText);
                 }
 
             }

@@ -27,37 +27,37 @@ namespace GameFrame
         {
             var path = Application.streamingAssetsPath + "/Tips.xml";
 
-            XmlDocument lvrXml = new XmlDocument();
-            lvrXml.XmlResolver = null;
+            XmlDocument tipsXml = new XmlDocument();
+            tipsXml.XmlResolver = null;
 
             var www = new WWW(path);
             yield return www;
             Debug.Log(www.text);
-            lvrXml.LoadXml(www.text);
+            tipsXml.LoadXml(www.text);
             www.Dispose();
-            var newElem = lvrXml.LastChild;
+            var workbook = tipsXml.LastChild;
 
-            XmlNodeList buy = null;
+            XmlNodeList rows = null;
 
-            foreach (XmlNode n in newElem.ChildNodes)
+            foreach (XmlNode n in workbook.ChildNodes)
             {
                 if (n.Attributes.Count > 0)
                 {
                     if (n.Attributes[0].Value == "Sheet1")
                     {
-                        buy = n.FirstChild.ChildNodes;
+                        rows = n.FirstChild.ChildNodes;
                     }
                 }
             }
 
-            if (buy != null)
+            if (rows != null)
             {
-                foreach (XmlNode x in buy)
+                foreach (XmlNode row in rows)
                 {
-                    if (x.ChildNodes.Count < 4) continue;
-                    TipsInfo info = new TipsInfo(x.ChildNodes[1].InnerText, x.ChildNodes[2].InnerText, x.ChildNodes[0].InnerText);
+                    if (row.ChildNodes.Count < 4) continue;
+                    TipsInfo info = new TipsInfo(row.ChildNodes[1].InnerText, row.ChildNodes[2].InnerText, row.ChildNodes[0].InnerText);
                     if (tipsAll.ContainsKey(info.total)) continue;
-                    tipsAll.Add(info.total, x.ChildNodes[3].InnerText);
+                    tipsAll.Add(info.total, row.ChildNodes[3].InnerText);
                 }
             }
             Debug.Log(tipsAll.Count);

@@ -167,13 +167,13 @@
           int GetRandomInt()//根据随机数 获取增加的金币数
           {
               Random random = new Random();
-              int temp = random.Next(1, 11);
+              int roll = random.Next(1, 11);
               int credit = 2;
-              if (temp <= 5)
+              if (roll <= 5)
               {
                   credit = 2;
               }
-              else if (temp > 5 && temp < 8)
+              else if (roll > 5 && roll < 8)
               {
                   credit = 3;
               }
