@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Jobs 18 to 21: SetSprite, Rotation2D, puzzles, scripted transitions, effects.
+    // SetSprite, Rotation2D, puzzles, scripted transitions, effects.
     public class PuzzleAndEffectTests : GameTest
     {
         static readonly int Clickable = LayerMask.NameToLayer("Clickable");
@@ -74,7 +74,7 @@ namespace Tests
         static float Z(Component c) => c.transform.rotation.eulerAngles.z;
 
         [Fact]
-        public void Job18_SetSprite_Rotation2D_LookAt()
+        public void SetSprite_Rotation2D_LookAt()
         {
             var s = Make<SetSprite>(c => { c.gameObject.AddComponent<Image>(); c.spritePath = "Tools/Key"; });
             Assert.Equal("Key", s.GetComponent<Image>().sprite.name);
@@ -96,7 +96,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job19_Puzzles_InputDoorSolvedByTaps()
+        public void Puzzles_InputDoorSolvedByTaps()
         {
             GameObject k1 = Obj("K1", 20), k2 = Obj("K2", 22);
             var code = Txt("Code", 24, "");
@@ -396,7 +396,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job20_ScriptedTransitions_ShowToLoadAndZ2SetMMFinish()
+        public void ScriptedTransitions_ShowToLoadAndZ2SetMMFinish()
         {
             Make<ShowToLoad>(c => { });
             Host.Wait(0.8f);
@@ -445,7 +445,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job21_Effects_AutoMoveOnTapSolves()
+        public void Effects_AutoMoveOnTapSolves()
         {
             var m = Make<AutoMove>(c => { Tars(c); c.needClick = c.isX = true; c.distance = 2; c.gameObject.layer = Clickable; }, 20, 5);
             TapWait(m.gameObject);

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Jobs 1-7: rooms, views, steps, tools.
+    // Rooms, views, steps, tools.
     public class RoomAndToolTests : GameTest
     {
         static GameController Gc
@@ -85,7 +85,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job01_Taps_ViewsOpenAndClose()
+        public void Taps_ViewsOpenAndClose()
         {
             var room = Room();
             var box = Thing<Image>(room, "Box", At(20)).gameObject;
@@ -112,7 +112,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job02_Steps_GateAndUnlockActions()
+        public void Steps_GateAndUnlockActions()
         {
             var room = Room();
             var sw = Thing<ClickScaleOnMain>(room, "Switch", At(20));
@@ -132,7 +132,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job03_PickUpTool_SlotIconStepSavedAndRestored()
+        public void PickUpTool_SlotIconStepSavedAndRestored()
         {
             var key = Thing<PickUpTool>(Room(), "KeyOnTable", At(20));
             key.toolName = "Key";
@@ -157,7 +157,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job04_ChooseTool_HighlightNameAgainUnchosen()
+        public void ChooseTool_HighlightNameAgainUnchosen()
         {
             Host.Step(2);
             var choosing = new Sprite { name = "Choosing" };
@@ -175,7 +175,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job05_ExamineTool_PanelClosedByBlackBG()
+        public void ExamineTool_PanelClosedByBlackBG()
         {
             UIManager.InitTool("Key", 1);
             Click("ReadTool(Clone)");
@@ -190,7 +190,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job06_UseTool_PutSpendsIt()
+        public void UseTool_PutSpendsIt()
         {
             var room = Room();
             var open = Child(room, "DoorOpen", false);
@@ -212,7 +212,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job07_OptionsStrip_ToggleAutoHideCoins()
+        public void OptionsStrip_ToggleAutoHideCoins()
         {
             Host.Wait(2);
             Assert.NotNull(Find("Options"));

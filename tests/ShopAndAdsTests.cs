@@ -39,7 +39,7 @@ namespace Tests
         string Gold => canvas.transform.Find("Panel/GoldCount").GetComponent<Text>().text;
 
         [Fact]
-        public void Job08_Hints_TipsButtonSpendsFiveCoinsOrOpensShop()
+        public void Hints_TipsButtonSpendsFiveCoinsOrOpensShop()
         {
             Click("Tips");
             Host.Wait(0.5f);
@@ -89,7 +89,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job09_Shop_TextsPricesBuyButtonsViewTipsWithCoins()
+        public void Shop_TextsPricesBuyButtonsViewTipsWithCoins()
         {
             PlayerPrefs.SetInt("Counts", 7);
             PlayerPrefs.SetInt("TipsG2", 6);
@@ -120,7 +120,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job10_Purchases_UnpaidGrantNothing_PaidGrant()
+        public void Purchases_UnpaidGrantNothing_PaidGrant()
         {
             Assert.True(PurchaseManager.initFinish);
             PurchaseManager.skipDelegate = () => { };
@@ -165,7 +165,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job11_UpdateConfig_GotoChinaOkOpensAddress_NoQuits()
+        public void UpdateConfig_GotoChinaOkOpensAddress_NoQuits()
         {
             const string apk = "http://127.0.0.1:8765/escape.apk";
             string asked = null;
@@ -206,7 +206,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job12_RewardedAds_CoinButtonPanelVideosRatingClose()
+        public void RewardedAds_CoinButtonPanelVideosRatingClose()
         {
             GameObject adButton = canvas.transform.Find("Panel/UnityAD").gameObject;
             Assert.False(adButton.activeSelf);
@@ -243,7 +243,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job13_SecondAdProvider_InterstitialsThenGoneAfterNoAds()
+        public void SecondAdProvider_InterstitialsThenGoneAfterNoAds()
         {
             AdServer.fill = true;
             Assert.Contains("BannerAd shown", Out(() => Host.Wait(1.1f)));
@@ -262,7 +262,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job14_Texts_ReadXmlLoadsTipsByLevelKeyLanguage()
+        public void Texts_ReadXmlLoadsTipsByLevelKeyLanguage()
         {
             Host.Step(2);
             Assert.Equal(33, ReadXml.tipsAll.Count);
@@ -286,7 +286,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job15_Dialogue_LineByLineThenOpenShownCloseHidden()
+        public void Dialogue_LineByLineThenOpenShownCloseHidden()
         {
             Host.Step(2);
             var open = new GameObject("Door");
@@ -308,7 +308,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job16_SaveBuy_RecordsListsAndKeepsPurchases()
+        public void SaveBuy_RecordsListsAndKeepsPurchases()
         {
             SaveBuy.instance.Save("TipsG1T0");
             SaveBuy.instance.Save("ADS");
@@ -322,7 +322,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job17_MoreGamesAndBackToMenu()
+        public void MoreGamesAndBackToMenu()
         {
             Assert.Contains("[Application.OpenURL] http://127.0.0.1:8765/moregames", Out(() => Click("MoreGame")));
             Assert.Contains("[SceneManager.LoadScene] MenuScene", Out(() => Click("BackToMenu")));
