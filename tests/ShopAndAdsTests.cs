@@ -6,6 +6,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using AdNetwork;
+using Example;
 using GameFrame;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -167,10 +168,10 @@ namespace Tests
         [Fact]
         public void UpdateConfig_GotoChinaOkOpensAddress_NoQuits()
         {
-            const string apk = "http://127.0.0.1:8765/escape.apk";
+            const string apk = "http://" + GameScene.ConfigHost + "/escape.apk";
             string asked = null;
             var server = new HttpListener();
-            server.Prefixes.Add("http://127.0.0.1:8765/");
+            server.Prefixes.Add("http://" + GameScene.ConfigHost + "/");
             server.Start();
             try
             {
@@ -228,7 +229,7 @@ namespace Tests
             Assert.Equal(9, Coins);
             Assert.Equal("X9", Gold);
             Assert.Equal("?", TextOf("Count"));
-            Assert.Contains("[Application.OpenURL] http://127.0.0.1:8765/review", Out(() => Click("PJ")));
+            Assert.Contains("[Application.OpenURL] http://" + GameScene.ConfigHost + "/review", Out(() => Click("PJ")));
             Assert.Equal(14, Coins);
             Assert.Null(Find("PJ"));
             Click("Close");
@@ -324,7 +325,7 @@ namespace Tests
         [Fact]
         public void MoreGamesAndBackToMenu()
         {
-            Assert.Contains("[Application.OpenURL] http://127.0.0.1:8765/moregames", Out(() => Click("MoreGame")));
+            Assert.Contains("[Application.OpenURL] http://" + GameScene.ConfigHost + "/moregames", Out(() => Click("MoreGame")));
             Assert.Contains("[SceneManager.LoadScene] MenuScene", Out(() => Click("BackToMenu")));
             Assert.Null(Find("UICanvas_UIManager"));
             Assert.Null(Find("GameController"));
